@@ -124,13 +124,13 @@ namespace ControlEx
             var chrCN = cn.ToCharArray();//把中文转化成char型数组 
             for (var j = 0; j < chrCN.Length; j++)
             {
-                byte[] bytCN = System.Text.Encoding.GetEncoding("gb2312").GetBytes((chrCN[j]).ToString());
+                byte[] bytCN = System.Text.Encoding.GetEncoding("gb2312").GetBytes(chrCN[j].ToString());
                 // Only a multi-byte character is treated as Chinese; an ASCII character is kept as
                 // it is, so "a1店" gives "a1" plus the initial of 店.
                 if (bytCN.Length > 1)
                 {
-                    int i1 = (short)(bytCN[0]);
-                    int i2 = (short)(bytCN[1]);
+                    int i1 = bytCN[0];
+                    int i2 = bytCN[1];
                     // The two GB2312 bytes form one big-endian number, for example 0xB0 and 0xA1
                     // give 176*256+161 = 45217.
                     long chrAsc = i1 * 256 + i2;
