@@ -56,15 +56,15 @@ namespace ControlEx
         {
             // This search is case-sensitive, and mallNameSpell holds lowercase initials, so a key
             // such as "DP" finds nothing by spelling.
-            var list2 = this.list.FindAll(
+            var matches = this.list.FindAll(
                 x => x.mall_name.Contains(key)
                 || x.mallNameSpell.Contains(key)
                 || x.mall_id.Contains(key));
             // Items is rebuilt from list each time, so list still holds rows hidden by an earlier
             // search.
             this.Items.Clear();
-            if (list2.Count == 0) return;
-            foreach (var item in list2)
+            if (matches.Count == 0) return;
+            foreach (var item in matches)
             {
                 this.Items.Add(item);
             }
